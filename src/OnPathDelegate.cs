@@ -1,0 +1,5 @@
+using Pathfinding;
+using UnityEngine;
+
+/** Path callback */
+public delegate void OnPathDelegate (Path p);

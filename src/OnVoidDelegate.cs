@@ -1,0 +1,3 @@
+/** Simple void delegate with no parameters.
+ */
+public delegate void OnVoidDelegate ();

@@ -1,0 +1,7 @@
+using Pathfinding;
+using UnityEngine;
+
+namespace Pathfinding {
+	/** Node Action Delegate. For cancelable stuff */
+	public delegate bool GraphNodeDelegateCancelable (GraphNode node);
+}
