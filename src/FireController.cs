@@ -172,6 +172,7 @@ public class FireController : MonoBehaviour {
 		// update power and bonus bars
 		UpdatePowerBar();
 		UpdateBonusBar();
+		UpdateAsteroidBar();
 
 	}
 
