@@ -91,6 +91,7 @@ public class WeedSpawnerScript : MonoBehaviour {
 		}
 		
 		if (shouldRestartTimer || burnedWeedIndexes.Count <= 1) {
+			shouldRestartTimer = false;
 			longDelayTime = ChooseRestartRespawnTime();
 		
 			delayTime = 0f;
