@@ -54,13 +54,12 @@ public class AlienTests {
 		Assert.Contains(a.gameObject, Play.Ufo.alienPool);
 		Assert.Equal(1000, Play.Manager.score);
 		GameObject shield = b.transform.FindChild("QuickShield").gameObject;
-		Play.Fire.transform.position = b.transform.position;
+		b.transform.position = Play.Fire.transform.position + new Vector3(0, 3.5f, 0);
 		Play.Frames(0.05f);
 		Assert.True(shield.activeSelf);
 		Play.Frames(1.4f);
 		Assert.False(shield.activeSelf);
-		b.transform.position = new Vector3(b.transform.position.x, 4, -40);
-		Play.Until(() => Play.Get<UFOPickupScript>("UFOPickup").alienQueue.Contains(b.gameObject));
+		Play.Until(() => Play.Get<UFOPickupScript>("UFOPickup").alienQueue.Contains(b.gameObject), 30);
 		Assert.Equal(Vector3.zero, b.GetComponent<Rigidbody>().velocity);
 	}
 
