@@ -73,11 +73,11 @@ namespace UnityEngine {
 		internal static void Step() {
 			foreach (Rigidbody body in Engine.Live().SelectMany(g => g.components.OfType<Rigidbody>()).ToList())
 				body.transform.position += body.velocity * Time.fixedDeltaTime;
-			List<Collider> all = Colliders().OrderBy(c => c.GetComponent<Rigidbody>() == null).ToList();
-			int moving = all.Count(c => c.GetComponent<Rigidbody>() != null);
+			var all = Colliders().Select(c => (collider: c, moving: c.GetComponent<Rigidbody>() != null)).OrderBy(p => !p.moving).ToList();
+			int moving = all.Count(p => p.moving);
 			for (int i = 0; i < moving; i++) {
 				for (int j = i + 1; j < all.Count; j++) {
-					Collider a = all[i], b = all[j];
+					Collider a = all[i].collider, b = all[j].collider;
 					if (a.gameObject == b.gameObject || !(a.isTrigger || b.isTrigger) || !a.gameObject.activeInHierarchy || !b.gameObject.activeInHierarchy) continue;
 					Bounds ba = a.bounds, bb = b.bounds;
 					bool overlap = true;
