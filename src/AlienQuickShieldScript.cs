@@ -5,7 +5,7 @@ public class AlienQuickShieldScript : MonoBehaviour
 {
 		private bool isFadeIn;
 		private GameObject sphere;
-		private Color sphereColor = new Color (0, 69, 111, 0.25f);
+		private Color sphereColor = new Color (0, 69/255f, 111/255f, 0.25f);
 	
 		void Start ()
 		{

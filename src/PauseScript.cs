@@ -91,6 +91,7 @@ public class PauseScript : MonoBehaviour {
 		screenshotBG.color = newColor;
 		
 		// erase screenshot
+		Destroy(screenshotTex);
 		screenshotTex = null;
 		
 		// add to total pause time
@@ -332,6 +333,7 @@ public class PauseScript : MonoBehaviour {
 		
 		// encode to jpg and write
 		byte[] bytes = screenShot.EncodeToJPG();
+		Destroy(screenShot);
 		System.IO.File.WriteAllBytes(filePath, bytes);
 		
 		// update the texture if file exists

@@ -57,7 +57,9 @@ public class AlienTests {
 		b.transform.position = Play.Fire.transform.position + new Vector3(0, 3.5f, 0);
 		Play.Frames(0.05f);
 		Assert.True(shield.activeSelf);
-		Play.Frames(1.4f);
+		Play.Frames(0.45f);
+		Assert.InRange(shield.transform.FindChild("Sphere").GetComponent<Renderer>().material.GetColor("_TintColor").b, 0.3f, 111 / 255f);
+		Play.Frames(0.95f);
 		Assert.False(shield.activeSelf);
 		Play.Until(() => Play.Get<UFOPickupScript>("UFOPickup").alienQueue.Contains(b.gameObject), 30);
 		Assert.Equal(Vector3.zero, b.GetComponent<Rigidbody>().velocity);

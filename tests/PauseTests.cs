@@ -23,9 +23,11 @@ public class PauseTests {
 		foreach (string key in new[] { "weeds", "smoke", "aliens" }) Assert.Equal(Play.Value(status, key), Play.Value(later, key));
 		Assert.Equal(aliens, Play.Aliens().Select(a => a.transform.position));
 		Assert.Equal(turn.y, ufo.rotation.y);
+		Texture shot = pause.screenshotImage.texture;
 		status = Play.Do("click resume", "wait 1");
 		Assert.Equal("0", Play.Value(status, "pause"));
 		Assert.Equal("0", Play.Value(status, "screenshot"));
+		Assert.True(shot == null);
 		Assert.InRange(Play.Manager.totalPauseTime, 13.5f, 14f);
 		Assert.NotEqual(turn.y, ufo.rotation.y);
 	}
