@@ -43,7 +43,7 @@ public class ButtonShake : MonoBehaviour {
 			
 			
 			// The target sits below zero so intensity does cross zero and the loop ends.
-			currentIntensity = Mathf.Lerp(currentIntensity, -0.5f, shake_decay * Time.fixedDeltaTime);
+			currentIntensity = Mathf.Lerp(currentIntensity, -0.5f, shake_decay * Time.deltaTime);
 			
 			
 			yield return null;

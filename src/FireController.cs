@@ -530,14 +530,14 @@ public class FireController : MonoBehaviour {
 			
 			// Fills gaps roughly every 2.6 units between the new and previous smoke stacks,
 			// limited by what the pool holds.
-			for (int j=1; j<=dist && j < smokePool.Count; j++) {
+			for (int j=Mathf.Min((int)dist, smokePool.Count-1); j>=1; j--) {
 				
 				// activate
 				if (smokePool[j] != null) {
 					
 					// activate and set pos
 					smokePool[j].SetActive(true);
-					smokePool[j].transform.position = Vector3.Lerp(smokePool[0].transform.position, lastSmokePos, 1.0f/((float)j+1f));
+					smokePool[j].transform.position = Vector3.Lerp(smokePool[0].transform.position, lastSmokePos, (float)j/((int)dist+1f));
 					smokePool[j].GetComponent<SmokeScript>().Init();
 					
 					// remove from pool

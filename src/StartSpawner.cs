@@ -142,6 +142,7 @@ public class StartSpawner : MonoBehaviour {
 	}
 
 	public void OnHelp () {
+		origQuality = gameManager.gameQuality;
 		gameManager.gameMusic.transform.FindChild ("button_SFX").GetComponent <AudioSource> ().Play ();
 		StartCoroutine (ShowOverlay (helpMenu));
 	}
@@ -219,7 +220,7 @@ public class StartSpawner : MonoBehaviour {
 			if (Input.GetMouseButtonUp (0) && didTouchDown == true && Vector3.Distance (touchPos, Input.mousePosition) < 30) {
 				isShowingMenu = false;
 				
-				// origQuality is captured in OnSettings, so the event fires only when quality
+				// origQuality is captured when an overlay opens, so the event fires only when quality
 				// differs on closing.
 				if (origQuality != gameManager.gameQuality) {
 					string eventName = "qualityChanged";                

@@ -114,7 +114,7 @@ public class UFOPickupScript : MonoBehaviour {
 		
 		yield return new WaitForSeconds(0.6f);
 		
-		hoveringSFX.Stop();
+		if (!isPickingup) hoveringSFX.Stop();
 	}
 	
 }

@@ -98,6 +98,7 @@ namespace UnityEngine {
 		public static float Clamp01(float value) => value < 0 ? 0 : value > 1 ? 1 : value;
 		public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
 		public static float Abs(float f) => Math.Abs(f);
+		public static int Min(int a, int b) => Math.Min(a, b);
 		public static int RoundToInt(float f) => (int)Math.Round(f);
 	}
 
