@@ -20,8 +20,7 @@ public class AsteroidScript : MonoBehaviour {
 		GameObject.Find("SkyCam").GetComponent<CamShakeScript>().Shake(0.2f, 0.008f);
 
 		// kill aliens in blast
-		foreach (Object o in FindObjectsOfType(typeof(AlienScript))) {
-			AlienScript alien = (AlienScript)o;
+		foreach (AlienScript alien in FindObjectsOfType(typeof(AlienScript))) {
 			Vector3 d = alien.transform.position - target;
 			d.y = 0;
 			if (d.magnitude < 6f) {

@@ -537,7 +537,7 @@ public class FireController : MonoBehaviour {
 					
 					// activate and set pos
 					smokePool[j].SetActive(true);
-					smokePool[j].transform.position = Vector3.Lerp(smokePool[0].transform.position, lastSmokePos, (float)j/((int)dist+1f));
+					smokePool[j].transform.position = Vector3.Lerp(smokePool[0].transform.position, lastSmokePos, j/((int)dist+1f));
 					smokePool[j].GetComponent<SmokeScript>().Init();
 					
 					// remove from pool

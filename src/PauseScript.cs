@@ -113,7 +113,7 @@ public class PauseScript : MonoBehaviour {
 		if (!isPaused) {
 			
 			// send message
-			object[] objects = (object[])FindObjectsOfType(typeof(GameObject));
+			object[] objects = FindObjectsOfType(typeof(GameObject));
 			foreach (GameObject go in objects) {
 				go.SendMessage("OnPauseGame", SendMessageOptions.DontRequireReceiver);
 			}
@@ -128,7 +128,7 @@ public class PauseScript : MonoBehaviour {
 		else {
 			
 			// send message
-			object[] objects = (object[])FindObjectsOfType(typeof(GameObject));
+			object[] objects = FindObjectsOfType(typeof(GameObject));
 			foreach (GameObject go in objects) {
 				go.SendMessage("OnResumeGame", SendMessageOptions.DontRequireReceiver);
 			}
