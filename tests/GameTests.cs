@@ -156,7 +156,8 @@ public class GameTests {
 	[Fact]
 	public void DoubleTapDropsTheAsteroidThatKillsAliensInItsBlast () {
 		Play.Game();
-		AlienScript alien = Play.FirstDrop()[0];
+		AlienScript[] drop = Play.FirstDrop();
+		AlienScript alien = drop[0];
 		Play.Until(() => alien.transform.position.z < 30);
 		Transform cam = Camera.main.transform;
 		Vector3 rest = cam.position;
@@ -171,7 +172,8 @@ public class GameTests {
 		Assert.InRange(Vector3.Distance(from, rock.position), 5.9f, 6.1f);
 		Play.Until(() => rock == null, 3);
 		Assert.False(alien.gameObject.activeSelf);
-		Assert.Equal(1000, Play.Manager.score);
+		// the other alien's goal is random: where it walks into the blast too, it dies as the second of a chain
+		Assert.Equal(drop.All(a => !a.gameObject.activeSelf) ? 3000 : 1000, Play.Manager.score);
 		Play.Frames(1);
 		Assert.Equal(rest, cam.position);
 		Assert.Equal("0", Play.Value(Play.Do("wait 0.5"), "asteroidBar"));
